@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ExplosionDamage : MonoBehaviour {
+	// Use this for initialization
+	void Awake () {
+		// Runs once when spawned, damaging everything within 10 units.
+		Collider[] cols = Physics.OverlapSphere (transform.position, 10);
+		foreach (Collider col in cols) {
+			if (col.transform.root.GetComponent<CarLife> ()) {
+				// Damage falls with distance: 2000 at 1 unit, 200 at 10; a collider at the exact
+				// centre gives a zero divisor.
+				col.transform.root.GetComponent<CarLife> ().SetDamage (2000 / Vector3.Distance (col.transform.position, transform.position));
+			}
+			if (col.transform.root.GetComponent<CharLife> ()) {
+				col.transform.root.GetComponent<CharLife> ().SetDamage (500 / Vector3.Distance (col.transform.position, transform.position));
+			}
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MachineGunMulazh : MonoBehaviour {
+  void Start() {
+    
+  }
+
+  void Update() {
+
+  }
+}
