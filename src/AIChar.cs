@@ -91,11 +91,12 @@ public class AIChar : MonoBehaviour {
         character.Attake(0);
       }
       if (target_for_attake == null) {
-        // Picks the nearest root within 100 units that has CharLife, other than this object.
+        // Picks the nearest root within 100 units that has CharLife and a Rigidbody, other than this
+        // object.
         Collider[] hit_col = Physics.OverlapSphere(transform.position, 100f);
         foreach (Collider h in hit_col) {
           if (h.transform.root.GetInstanceID() != transform.GetInstanceID()) {
-            if (h.transform.root.GetComponent<CharLife>()) {
+            if (h.transform.root.GetComponent<CharLife>() && h.transform.root.GetComponent<Rigidbody>()) {
               if (target_for_attake == null) {
                 target_for_attake = h.transform.root;
               } else {

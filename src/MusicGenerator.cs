@@ -5,7 +5,6 @@ public class MusicGenerator : MonoBehaviour {
 	public AudioMixerGroup action;
 	public AudioMixerGroup no_action;
 	float cur_temp = 0;
-	float target_temp = 0;
 	float speed_change = 0.1f;
 
 	// Use this for initialization
@@ -37,14 +36,13 @@ public class MusicGenerator : MonoBehaviour {
 		}
 
 		if (Input.GetKeyDown (KeyCode.Space)) {
-			// Space toggles between calm and action; target_temp set through Set is stored but
-			// this loop reads only cur_temp.
+			// Space toggles between calm and action; Set chooses one.
 			if (cur_temp == 0) cur_temp = 1;
 				else cur_temp = 0;
 		}
 	}
 	
 	public void Set(float temp){
-		target_temp = temp;
+		cur_temp = temp;
 	}
 }
