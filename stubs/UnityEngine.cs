@@ -79,7 +79,7 @@ namespace UnityEngine {
 
 		// Awake runs once, when a behaviour's object is first active.
 		internal void Wake () {
-			foreach (MonoBehaviour b in Tree ().Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ())
+			foreach (MonoBehaviour b in transform.GetComponentsInChildren<MonoBehaviour> ())
 				if (!b.awoken) {
 					b.awoken = true;
 					b.Send ("Awake");
@@ -179,7 +179,7 @@ namespace UnityEngine {
 		internal static List<(Object o, float at)> doomed = new List<(Object, float)> ();
 
 		internal static List<GameObject> Active () => objects.Where (g => g.activeInHierarchy).ToList ();
-		static List<MonoBehaviour> Behaviours () => Active ().SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
+		static MonoBehaviour[] Behaviours () => Object.FindObjectsOfType<MonoBehaviour> ();
 
 		// Start, FixedUpdate, the physics step, Update, due Invokes, then due Destroys; each list is
 		// copied before it is walked.
