@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class ExplosionDamage : MonoBehaviour {
@@ -5,7 +6,11 @@ public class ExplosionDamage : MonoBehaviour {
 	void Awake () {
 		// Runs once when spawned, damaging everything within 10 units.
 		Collider[] cols = Physics.OverlapSphere (transform.position, 10);
+		HashSet<Transform> hit = new HashSet<Transform> ();
 		foreach (Collider col in cols) {
+			// A root with several colliders, such as a body and wheels, is damaged once.
+			if (!hit.Add (col.transform.root))
+				continue;
 			if (col.transform.root.GetComponent<CarLife> ()) {
 				// Damage falls with distance: 2000 at 1 unit, 200 at 10; a collider at the exact
 				// centre gives a zero divisor.

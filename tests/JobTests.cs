@@ -138,6 +138,7 @@ public class JobTests {
 	[Fact]
 	public void Job7_8_ABurningCarPutsTheDriverOutThenExplodesAndHitsTheNextCar () {
 		Transform next = Object.Instantiate (game.car.transform, new Vector3 (5, 0, 6), default);
+		Box ("Wheel", 5, 6, Vector3.one).transform.parent = next;
 		EnterCar ();
 		game.car.GetComponent<CarLife> ().SetDamage (500);
 		Assert.True (game.fire.activeSelf);
