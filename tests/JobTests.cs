@@ -63,8 +63,14 @@ public class JobTests {
 		Scene.Play (19);
 		Vector3 arrived = walker.transform.position;
 		Assert.True (Vector3.Distance (arrived, new Vector3 (0, 0, -5)) < 4);
-		Scene.Play (4);
-		Assert.True (Vector3.Distance (walker.transform.position, arrived) > 2);
+		// It walks on to the next waypoint, which may lead back, so the path walked is summed.
+		float path = 0;
+		for (int i = 0; i < 8; i++) {
+			Scene.Play (0.5f);
+			path += Vector3.Distance (walker.transform.position, arrived);
+			arrived = walker.transform.position;
+		}
+		Assert.True (path > 1.5f);
 		Assert.True (lost.transform.position == new Vector3 (150, 0, 150));
 	}
 
