@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 // Each test builds the example's scene, as the start does, and plays frames through the stand-in.
-public class JobTests {
+public class GameTests {
 	Example game = new Example ();
 
 	void EnterCar () {
@@ -29,7 +29,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job1_PedestriansSpawnAtMarksAndGoWhenFar () {
+	public void PedestriansSpawnAtMarksAndGoWhenFar () {
 		Scene.Play (6);
 		Assert.InRange (Object.FindObjectsOfType<AIChar> ().Length, 4, 5);
 		game.player.transform.position = new Vector3 (0, 0, -200);
@@ -56,7 +56,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job2_PedestrianWalksToWaypointsOnTheTerrainOnly () {
+	public void PedestrianWalksToWaypointsOnTheTerrainOnly () {
 		AIChar walker = Pedestrian (0, -30), lost = Pedestrian (150, 150);
 		Scene.Play (5);
 		Assert.InRange (walker.transform.position.z, -26.5f, -24);
@@ -75,7 +75,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job3_FighterAttacksTheNearestFightingSpreadsAndABodilessTargetIsDropped () {
+	public void FighterAttacksTheNearestFightingSpreadsAndABodilessTargetIsDropped () {
 		AIChar fighter = Pedestrian (0, -20), calm = Pedestrian (40, -20);
 		GameObject first = Box ("First", 2, -20, Vector3.one), second = Box ("Second", -5, -20, Vector3.one);
 		foreach (GameObject t in new[] { first, second }) {
@@ -94,7 +94,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job4_TouchWalksAlongTheCameraTiltOver03MovesSideways () {
+	public void TouchWalksAlongTheCameraTiltOver03MovesSideways () {
 		Input.touch = true;
 		Scene.Play (1);
 		Vector3 p = game.player.transform.position;
@@ -110,7 +110,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job5_EnterButtonShowsNearAParkedCarAndEachClickSwitches () {
+	public void EnterButtonShowsNearAParkedCarAndEachClickSwitches () {
 		game.player.transform.position = new Vector3 (0, 0, 3);
 		game.car.GetComponent<CarAIControl> ().enabled = true;
 		Scene.Play (0.1f);
@@ -131,7 +131,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job6_TheCarCameraFollowsTheDrivenCarDistBehind () {
+	public void TheCarCameraFollowsTheDrivenCarDistBehind () {
 		EnterCar ();
 		CrossPlatformInputManager.SetAxis ("Vertical", 0.25f);
 		Scene.Play (3);
@@ -142,7 +142,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job7_8_ABurningCarPutsTheDriverOutThenExplodesAndHitsTheNextCar () {
+	public void ABurningCarPutsTheDriverOutThenExplodesAndHitsTheNextCar () {
 		Transform next = Object.Instantiate (game.car.transform, new Vector3 (5, 0, 6), default);
 		Box ("Wheel", 5, 6, Vector3.one).transform.parent = next;
 		EnterCar ();
@@ -178,7 +178,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job8_9_AnExplosionKillsANearPedestrianOnceAndItsRagdollGoesLimp () {
+	public void AnExplosionKillsANearPedestrianOnceAndItsRagdollGoesLimp () {
 		AIChar near = Pedestrian (0, -30), far = Pedestrian (15, -30);
 		Object.Instantiate (game.car.GetComponent<CarLife> ().vzriv, new Vector3 (5, 0, -30), default);
 		Scene.Play (0.1f);
@@ -194,7 +194,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job10_ABrokenHydrantBecomesAFountainThatThrowsBodiesUp () {
+	public void ABrokenHydrantBecomesAFountainThatThrowsBodiesUp () {
 		Rigidbody car = game.car.GetComponent<Rigidbody> ();
 		car.position = new Vector3 (4, 0, 5);
 		car.velocity = new Vector3 (0, 0, 2);
@@ -209,7 +209,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job11_DrivingIntoTheWaterShowsTheDeathScreen () {
+	public void DrivingIntoTheWaterShowsTheDeathScreen () {
 		EnterCar ();
 		CrossPlatformInputManager.SetAxis ("Vertical", 1);
 		Scene.Play (2);
@@ -241,7 +241,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job12_CalmMusicFadesInAndSetOrSpaceSwitchTracks () {
+	public void CalmMusicFadesInAndSetOrSpaceSwitchTracks () {
 		Scene.Play (10.2f);
 		game.mixer.GetFloat ("NoActionVolume", out float calm);
 		game.mixer.GetFloat ("ActionVolume", out float action);
@@ -260,7 +260,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job13_SharedAndOwnTexturesScrollApartAndWrap () {
+	public void SharedAndOwnTexturesScrollApartAndWrap () {
 		Renderer r = game.arrow.GetComponent<Renderer> ();
 		Scene.Play (0.5f);
 		Assert.Equal (0.5f, r.sharedMaterial.mainTextureOffset.y, 3);
@@ -271,7 +271,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job14_SteeringHintRocksWithin15DegreesAndHidesOnceSteeredBothWays () {
+	public void SteeringHintRocksWithin15DegreesAndHidesOnceSteeredBothWays () {
 		EnterCar ();
 		GameObject hint = GameObject.Find ("SteerHint");
 		float up = 0, down = 360;
@@ -292,14 +292,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Job15_TickCountersCountAboutOncePerSecond () {
+	public void TickCountersCountAboutOncePerSecond () {
 		Scene.Play (5);
 		Assert.InRange (game.ticks.GetComponent<TestInvoke> ().numerator, 5, 6);
 		Assert.InRange (game.ticks.GetComponent<TestMyRepit> ().numerator, 4, 5);
 	}
 
 	[Fact]
-	public void Job16_GetNextCanReturnEveryMark () {
+	public void GetNextCanReturnEveryMark () {
 		Otmetka[] marks = Enumerable.Range (0, 3).Select (i => new GameObject ().AddComponent<Otmetka> ()).ToArray ();
 		marks[0].list_otm = marks;
 		Assert.Equal (3, Enumerable.Range (0, 200).Select (i => marks[0].GetNext ()).Distinct ().Count ());
