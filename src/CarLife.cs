@@ -26,7 +26,7 @@ public class CarLife : MonoBehaviour {
 				}
 			}
 			if (destroy_time < 0) {
-				Transform o = Instantiate (vzriv, transform.position, transform.rotation) as Transform;
+				Transform o = Instantiate (vzriv, transform.position, transform.rotation);
 				Destroy (o.gameObject, 1);
 				pozhar = false;
 				Destroy (gameObject);
@@ -47,7 +47,7 @@ public class CarLife : MonoBehaviour {
 			}
 			SetDamage (damage);
 			if (damage > 5) {
-				Destroy (((Instantiate (sparks, cp.point, sparks.rotation) as Transform)).gameObject, 0.5f);
+				Destroy (Instantiate (sparks, cp.point, sparks.rotation).gameObject, 0.5f);
 			}
 			// Only the first contact point of a collision is counted.
 			break;
