@@ -33,7 +33,7 @@ public class WaterKill : MonoBehaviour {
 			// 2, and looks straight at the car.
 			CameraFollowCar.Inst.fixet_to_target=true;
 			CameraFollowChar.inst.enabled=false;
-			GameObject.Find("UserPanel").gameObject.SetActive(false);
+			GameObject.Find("UserPanel").SetActive(false);
 		}
 		if(c.transform.root.GetComponent<CharLife> () && c.transform.root.GetComponent<CharLife> ().enabled){
 			// 10000 damage is meant to exceed any remaining health so a walking player dies

@@ -47,7 +47,6 @@ namespace UnityEngine {
 		internal List<Component> components = new List<Component> ();
 		internal bool prefab;
 		public Transform transform { get; }
-		public GameObject gameObject => this;
 		public bool activeSelf { get; private set; } = true;
 		public bool activeInHierarchy => activeSelf && !prefab && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
