@@ -52,15 +52,15 @@ public class Peshehodes : MonoBehaviour {
     if (chars.Count < limit) {
       foreach (Transform m in marks) {
         if (Vector3.Distance(m.position, target.position) < dist && Vector3.Distance(m.position, target.position) > dist / 2f) {
-          bool can_be_spawn_here = false;
+          bool spawn_blocked = false;
           // A mark is skipped if any root with a Rigidbody lies within 3 units.
           foreach (Collider h in Physics.OverlapSphere(m.position, 3f)) {
             if (h.transform.root.GetComponent<Rigidbody>()) {
-              can_be_spawn_here = true;
+              spawn_blocked = true;
             }
           }
           RaycastHit hit;
-          if (!can_be_spawn_here) {
+          if (!spawn_blocked) {
             // Spawning also needs ground within 3 units below the mark.
             if (Physics.Raycast(m.position, Vector3.down, out hit, 3)) {
               chars.Add(
