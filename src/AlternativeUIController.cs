@@ -31,14 +31,14 @@ public class AlternativeUIController : MonoBehaviour
 	{
 		// read inputs
 
-		float h = 0f;
+		float v = 0f;
 		// Holding the left mouse button (or touch) walks forward at full speed; there is no
 		// partial throttle.
-		if (Input.GetMouseButton(0)) h = 1f;
-		float v = 0f;
+		if (Input.GetMouseButton(0)) v = 1f;
+		float h = 0f;
 		// Device tilt below 0.3 in either direction is ignored as a dead zone, so a phone held
 		// roughly level does not drift sideways.
-		if (Mathf.Abs(Input.acceleration.x) > 0.3f) v = Input.acceleration.x;
+		if (Mathf.Abs(Input.acceleration.x) > 0.3f) h = Input.acceleration.x;
 
 		// calculate move direction to pass to character
 		if (m_Cam != null)
@@ -47,12 +47,12 @@ public class AlternativeUIController : MonoBehaviour
 			m_CamForward = Vector3.Scale(m_Cam.forward, new Vector3(1, 0, 1)).normalized;
 			// Forward is flattened to the ground plane before normalizing, so a tilted camera
 			// never pushes the character up or down.
-			m_Move = h * m_CamForward + v * m_Cam.right;
+			m_Move = v * m_CamForward + h * m_Cam.right;
 		}
 		else
 		{
 			// we use world-relative directions in the case of no main camera
-			m_Move = h * Vector3.forward + v * Vector3.right;
+			m_Move = v * Vector3.forward + h * Vector3.right;
 		}
 
 		// pass all parameters to the character control script
